@@ -1,0 +1,8 @@
+using System;
+
+namespace MxClientInterface
+{
+    public class MxDbConfiguration : MarshalByRefObject
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace SANCfgCommonInterface
+{
+    public class SANDevice : MarshalByRefObject
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace SANServerInterface
+{
+    public class FtpServer : MarshalByRefObject
+    {
+    }
+}

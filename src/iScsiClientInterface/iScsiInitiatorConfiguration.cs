@@ -1,0 +1,8 @@
+using System;
+
+namespace iScsiClientInterface
+{
+    public class iScsiInitiatorConfiguration : MarshalByRefObject
+    {
+    }
+}
