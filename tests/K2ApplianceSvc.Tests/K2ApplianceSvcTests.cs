@@ -9,6 +9,7 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Http;
 using System.Runtime.Remoting.Channels.Tcp;
+using System.Security;
 using System.Threading;
 using Xunit;
 
@@ -55,6 +56,9 @@ namespace IxmeZo.Utility.SANConfig.Tests
 
                     object unknown = Activator.GetObject(typeof(MarshalByRefObject), url + "NoSuchObject");
                     Assert.Throws<RemotingException>(() => unknown.ToString());
+
+                    object device = Activator.GetObject(typeof(MarshalByRefObject), url + "SANDevice");
+                    Assert.Throws<SecurityException>(() => device.Equals(new SANCfgCommonInterface.FSClient()));
                 }
             }
             finally

@@ -86,7 +86,7 @@ namespace IxmeZo.Utility.SANConfig
             IDictionary httpProps = new Hashtable();
             httpProps["port"] = httpPort;
             BinaryServerFormatterSinkProvider httpServerProv = new BinaryServerFormatterSinkProvider();
-            httpServerProv.TypeFilterLevel = TypeFilterLevel.Full;
+            httpServerProv.TypeFilterLevel = TypeFilterLevel.Low;
 
             BinaryClientFormatterSinkProvider httpClientProv = new BinaryClientFormatterSinkProvider();
             HttpChannel http = new HttpChannel(httpProps, httpClientProv, httpServerProv);
