@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Configuration.Install;
 using System.ServiceProcess;
 using IxmeZo.Utility.ServerUtil;
-using IxmeZo.Utility.SANConfig;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Http;
