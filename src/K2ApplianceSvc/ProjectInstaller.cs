@@ -21,8 +21,6 @@ namespace K2ApplianceSvc
 
         }
 
-        #region Component Designer generated code
-
         /// <summary> 
         /// Clean up any resources being used.
         /// </summary>
@@ -38,7 +36,6 @@ namespace K2ApplianceSvc
             base.Dispose(disposing);
         }
 
-        #endregion
         #region Component Designer generated code
         private void InitializeComponent()
         {
